@@ -22,7 +22,12 @@ namespace ShortestCycle
             if (args.Length < 1)
             {
                 PrintLog("Plz enter the edge list.");
-                PrintLog("The command should be: ShortestCycle.exe [edge_list_file]");
+                PrintLog("The command should be: ShortestCycle.exe [edge_list_file] [-old]");
+                return;
+            }
+            if (args.Length > 1 && args[1] == "-old")
+            {
+                zzMain(args);
                 return;
             }
             path = args[0];
