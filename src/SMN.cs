@@ -114,10 +114,11 @@ namespace ShortestCycle
         {
             List<UMP> ls = new List<UMP>();
             Random r = new Random();
+            // No more UMPs can be picked than there are distinct ones in the list.
+            NumberOfPUMPs = Math.Min(NumberOfPUMPs, UMPs.Distinct().Count());
             while (ls.Count < NumberOfPUMPs)
             {
-                // NextDouble is below 1, so the index stays below Count. The loop does not end if
-                // NumberOfPUMPs is larger than the number of distinct UMPs.
+                // NextDouble is below 1, so the index stays below Count.
                 uint index = (uint)(r.NextDouble() * UMPs.Count());
                 UMP item = UMPs[(int)index];
                 if (ls.Contains(item))
@@ -149,11 +150,14 @@ namespace ShortestCycle
                 return ls;
             }
             Random r=new Random();
-            bool isInitDeg = true;
+            NumberOfPUMPs = Math.Min(NumberOfPUMPs, UMPs.Distinct().Count());
+            // isInitDeg tells whether at least NumberOfPUMPs distinct UMPs have both ends of degree
+            // min_deg or more; until they do, min_deg is lowered by one.
+            Func<UMP, bool> hasMinDeg = u => SMNa[u.A].Count >= min_deg && SMNb[u.B].Count >= min_deg;
+            bool isInitDeg = UMPs.Distinct().Count(hasMinDeg) >= NumberOfPUMPs;
             while (ls.Count < NumberOfPUMPs)
             {
-                // isInitDeg never changes, so min_deg stays fixed for the whole loop.
-                if(!isInitDeg) min_deg--;
+                if(!isInitDeg) { min_deg--; isInitDeg = UMPs.Distinct().Count(hasMinDeg) >= NumberOfPUMPs; }
                 UInt32 index = (UInt32)(r.NextDouble()*UMPs.Count());
                 UMP item = UMPs[(int)index];
                 // Both ends must appear as keys in their graphs, or the indexer throws.

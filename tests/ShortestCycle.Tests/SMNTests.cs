@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ShortestCycle.Tests
@@ -10,6 +11,14 @@ namespace ShortestCycle.Tests
         private static UMP Pair(uint a, uint b)
         {
             return new UMP { A = a, B = b };
+        }
+
+        // Runs a draw on its own task so that a loop that never ends fails the test.
+        private static List<UMP> Draw(Func<List<UMP>> draw)
+        {
+            Task<List<UMP>> task = Task.Run(draw);
+            Assert.True(task.Wait(TimeSpan.FromSeconds(10)), "the draw did not end");
+            return task.Result;
         }
 
         [Fact]
@@ -27,6 +36,10 @@ namespace ShortestCycle.Tests
             List<UMP> picked = SMN.getRandomPrioriUMPs(umps, 3);
             Assert.Equal(3, picked.Count);
             Assert.Equal(new HashSet<UMP>(umps), new HashSet<UMP>(picked));
+            // Asking for more than the distinct pairs gives each of them once.
+            List<UMP> all = Draw(() => SMN.getRandomPrioriUMPs(umps, 5));
+            Assert.Equal(3, all.Count);
+            Assert.Equal(new HashSet<UMP>(umps), new HashSet<UMP>(all));
         }
 
         [Fact]
@@ -45,6 +58,13 @@ namespace ShortestCycle.Tests
             List<UMP> picked = SMN.getRandomPrioriUMPs(a, b, umps, 2, 2);
             Assert.Equal(new HashSet<UMP> { Pair(1, 7), Pair(1, 8) }, new HashSet<UMP>(picked));
             Assert.Empty(SMN.getRandomPrioriUMPs(a, b, umps, 4, 2));
+            // Only two pairs have both ends of degree 2, so min_deg is lowered to take a third.
+            List<UMP> lowered = Draw(() => SMN.getRandomPrioriUMPs(a, b, umps, 3, 2));
+            Assert.Equal(3, new HashSet<UMP>(lowered).Count);
+            Assert.Subset(new HashSet<UMP>(umps), new HashSet<UMP>(lowered));
+            // Repeated pairs count once, so three draws from two distinct pairs give those two.
+            List<UMP> repeated = new List<UMP> { Pair(1, 7), Pair(1, 7), Pair(1, 7), Pair(1, 8) };
+            Assert.Equal(new HashSet<UMP> { Pair(1, 7), Pair(1, 8) }, new HashSet<UMP>(Draw(() => SMN.getRandomPrioriUMPs(a, b, repeated, 3, 2))));
         }
 
         [Fact]
