@@ -150,12 +150,14 @@ namespace ShortestCycle
             List<uint> z = new List<uint>();
             uint max = (uint)sc_parent.Count();
             // Stops at x or at the sentinel parent, max, which marks the end of the chain; x
-            // itself is never added.
-            for (uint t = y; t < max && t != x; t = sc_parent[t])
+            // itself is never added. A chain that ends at the sentinel never reached x, so no
+            // nodes are returned for it.
+            uint t = y;
+            for (; t < max && t != x; t = sc_parent[t])
             {
                 z.Add(t);
             }
-            return z;
+            return t == x ? z : new List<uint>();
         }
         /**
          *在已知x层数的情况下对所有点进行广度优先搜索，赋到达层数值
