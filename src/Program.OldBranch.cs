@@ -9,7 +9,7 @@ namespace ShortestCycle
     {
         #region Old Branch
 
-        private static void zzMain(string[] args)
+        private static void oldMain(string[] args)
         {
 
             String path = "E:\\sc\\facebook\\facebook.edges";

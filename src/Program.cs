@@ -27,7 +27,7 @@ namespace ShortestCycle
             }
             if (args.Length > 1 && args[1] == "-old")
             {
-                zzMain(args);
+                oldMain(args);
                 return;
             }
             path = args[0];
