@@ -48,9 +48,8 @@ namespace ShortestCycle
             UInt32[] sc_x = new UInt32[keys_max];
             UInt32[] sc_layer_z = new UInt32[keys_max];
 
-            foreach (UInt32 x in smn.Keys)
+            foreach (UInt32 w in smn.Keys)
             {
-                UInt32 w = x;
                 PrintLog("Process node: " + w);
                 // sc_layer_z holds BFS layer plus one (source is 1, unreached is 0); sc_x holds
                 // cycle length plus one, 0 meaning no cycle found.
@@ -59,7 +58,7 @@ namespace ShortestCycle
                 ulong total_dist_out = 0;
                 ulong total_scc_cycle = 0;
                 UInt32 n_reachable_n = 0;
-                UInt32 n_reachable_in = 0; ;
+                UInt32 n_reachable_in = 0;
                 StreamWriter sw = new StreamWriter(path + "." + w + ".xls");
                 foreach (UInt32 y in smn.Keys)
                 {
@@ -91,7 +90,7 @@ namespace ShortestCycle
                 }
                 sw.Close();
                 total_dist[w] = total_dist_out;
-                n_reachable_scc_node[w] = (UInt32)n_reachable_in;
+                n_reachable_scc_node[w] = n_reachable_in;
                 total_dist_in_scc[w] = total_dist_in;
                 total_scc_cln[w] = total_scc_cycle;
                 n_reachable_node[w] = n_reachable_n;
@@ -99,9 +98,8 @@ namespace ShortestCycle
             }
             PrintLog("Stat Overview.");
             StreamWriter sw1 = new StreamWriter(path + ".overview.xls");
-            foreach (UInt32 y in smn.Keys)
+            foreach (UInt32 w in smn.Keys)
             {
-                UInt32 w = y;
                 double awspl = 0;
                 double cyclelen = 0;
                 double cwplovercyclelen = 0;
@@ -167,7 +165,7 @@ namespace ShortestCycle
                 for (UInt32 t1 = one_x; sc_layer[t1] > 2; )
                 {
                     UInt32 t2 = sc_parent[t1];
-                    internalNode[(int)(sc_layer[t1] - 3)] = t2; // sc_layer is equal to i
+                    internalNode[sc_layer[t1] - 3] = t2; // sc_layer is equal to i
                     t1 = t2;
                 }
                 #endregion
@@ -198,7 +196,6 @@ namespace ShortestCycle
             });
             sc_layer1 = sc_layer;
             sc_x1 = sc_x;
-            return;
         }
 
         /**
@@ -223,11 +220,10 @@ namespace ShortestCycle
                 return;
             }
             sc_layer[x] = 1;
-            foreach (UInt32 y_temp in smn[x])
+            foreach (UInt32 y in smn[x])
             {
-                UInt32 y = y_temp;
                 // Excluded neighbours of the source keep layer 0 and no parent.
-                if (exNodes.Contains(y_temp))
+                if (exNodes.Contains(y))
                 {
                     continue;
                 }
@@ -249,10 +245,8 @@ namespace ShortestCycle
                 }
                 nodes1.Clear();
 
-                foreach (UInt32 i_w in nodes)
+                foreach (UInt32 w in nodes)
                 {
-                    UInt32 w = i_w;
-
                     if (exNodes.Contains(w))
                     {
                         continue;

@@ -119,8 +119,8 @@ namespace ShortestCycle
             while (ls.Count < NumberOfPUMPs)
             {
                 // NextDouble is below 1, so the index stays below Count.
-                uint index = (uint)(r.NextDouble() * UMPs.Count());
-                UMP item = UMPs[(int)index];
+                int index = (int)(r.NextDouble() * UMPs.Count());
+                UMP item = UMPs[index];
                 if (ls.Contains(item))
                 {
                     continue;
@@ -158,8 +158,8 @@ namespace ShortestCycle
             while (ls.Count < NumberOfPUMPs)
             {
                 if(!isInitDeg) { min_deg--; isInitDeg = UMPs.Distinct().Count(hasMinDeg) >= NumberOfPUMPs; }
-                UInt32 index = (UInt32)(r.NextDouble()*UMPs.Count());
-                UMP item = UMPs[(int)index];
+                int index = (int)(r.NextDouble()*UMPs.Count());
+                UMP item = UMPs[index];
                 // Both ends must appear as keys in their graphs, or the indexer throws.
                 if (SMNa[item.A].Count < min_deg || SMNb[item.B].Count < min_deg)
                 {
