@@ -63,9 +63,9 @@ namespace ShortestCycle
 
             /*get the number of the nodes in the data*/
             uint max = smn.Keys.Max() + 1;
-            uint[] sc_layer = new uint[max];
+            uint[] sc_layer;
             uint[] sc_x = new uint[max];
-            uint[] sc_parent = new uint[max];
+            uint[] sc_parent;
 
             bfsSMN(x, smn, out sc_parent, out sc_layer);
 

@@ -45,8 +45,8 @@ namespace ShortestCycle
             ulong[] total_scc_cln = new ulong[keys_max];
             ulong[] total_dist = new ulong[keys_max];
             UInt32[] n_reachable_node = new UInt32[keys_max];
-            UInt32[] sc_x = new UInt32[keys_max];
-            UInt32[] sc_layer_z = new UInt32[keys_max];
+            UInt32[] sc_x;
+            UInt32[] sc_layer_z;
 
             foreach (UInt32 w in smn.Keys)
             {
@@ -129,9 +129,7 @@ namespace ShortestCycle
 
             /*get the number of the nodes in the data*/
             UInt32 max = smn.Keys.Max() + 1;
-            sc_layer = new UInt32[max];
             sc_x = new UInt32[max];
-            sc_parent = new UInt32[max];
 
             bfsSMN(x, smn, out sc_parent, out sc_layer, new List<UInt32>());
 
@@ -155,7 +153,7 @@ namespace ShortestCycle
                 uint[] sc_parent_y;
                 // Each parallel iteration owns its own arrays; only sc_x is shared. Writes to it
                 // from different one_x never touch the same slot.
-                uint[] sc_layer_y = new UInt32[max];
+                uint[] sc_layer_y;
                 // Holds the tree path from x's neighbour down to one_x, so it has layer minus one
                 // entries. A node at layer 4, for example, gets 3 slots.
                 uint[] internalNode = new UInt32[one_x_layer -1];
